@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using TS.DecisionTreeLib;
 using UnityEngine.UI;
-using DG.Tweening;
 using Newtonsoft.Json;
 
 

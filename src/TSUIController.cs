@@ -3,8 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using FoodRivers;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Scene controller that swaps top-level panels, re-skins themed UI and rebuilds the level grid;

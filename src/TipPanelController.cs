@@ -1,4 +1,3 @@
-using FoodRivers;
 using UnityEngine;
 using UnityEngine.UI;
 

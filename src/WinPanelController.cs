@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FoodRivers;
 
 /// <summary>
 /// Win dialog whose pieces animate in on activation and out on deactivation.
