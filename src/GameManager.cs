@@ -171,6 +171,7 @@ public class GameManager : MonoBehaviour {
             scores[i] = scores[i] / designLevel[i];
             NorvaZoUtils.Instance.ReportAchievementImmediately(i, scores[i] * 100);
         }
+        PlayerPrefs.SetInt("BestScore", totalScore);
         NorvaZoUtils.Instance.ReportScoreImmediately(totalScore);
     }
 
@@ -663,7 +664,10 @@ public class GameManager : MonoBehaviour {
         {
             TSUIController.Instance.ShowTip("Got " + count + " Hint !");
         }
-        GamePanelController.Instance.RefreshHintText();
+        if (GamePanelController.Instance!=null)
+        {
+            GamePanelController.Instance.RefreshHintText();
+        }
     }
 
     public void SubHintCount(int count)

@@ -130,7 +130,7 @@ public class LevelPanelController : MonoBehaviour
 
         txt_currChapter.text = (GameManager.Instance.currentChapter + 1).ToString();
 
-        if (iCurrLevel < 20)
+        if (iCurrLevel <= iMaxVal/2)
         {
             GameManager.Instance.bPage1 = true;
         }

@@ -18,7 +18,7 @@ public class NorvaZoUtils : MonoBehaviour {
     public string APP_NAME = string.Empty;
     private NativeShare nativeShare;
     public GameObject comingText;
-	public static string leaderboardID = "LEADERBOARD_ID";
+	public static string leaderboardID = GPGSIds.leaderboard_completelevels;
 	private static System.Action<bool> reportProgressAction;
 	private static System.Action<bool> authAction;
 	private static System.Action<bool> restoreAction;

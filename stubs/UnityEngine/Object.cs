@@ -56,6 +56,12 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
+        // Components on active objects, in the order of the hierarchy.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.ActiveObjects().SelectMany(go => go.m_Components).OfType<T>().ToArray();
+        }
+
         // Searches active objects only, as Unity does.
         public static Object FindObjectOfType(Type type)
         {
