@@ -90,7 +90,8 @@ public static class Scenes
         ui.levelBtn = levelBtn;
         ui.mainPanel = BuildMainPanel(canvas.transform, utils);
         ui.menuModePanel = BuildChaptersPanel(canvas.transform);
-        ui.levelSelectPanel = BuildLevelsPanel(canvas.transform, levelBtn, ui);
+        ui.levelSelectPanel = BuildLevelsPanel(canvas.transform, levelBtn);
+        ui.grid = NewObject("Grid", canvas.transform);
         ui.gamePanel = BuildGamePanel(canvas.transform, ui, gameManager);
         ui.winPanel = BuildWinPanel(canvas.transform, gameManager);
         ui.tipPanel = BuildTipPanel(canvas.transform);
@@ -175,7 +176,7 @@ public static class Scenes
         return panel;
     }
 
-    static GameObject BuildLevelsPanel(Transform canvas, Button levelBtn, TSUIController ui)
+    static GameObject BuildLevelsPanel(Transform canvas, Button levelBtn)
     {
         GameObject panel = NewObject("levels", canvas);
         LevelPanelController levels = panel.AddComponent<LevelPanelController>();
@@ -198,7 +199,6 @@ public static class Scenes
         levels.btn_LevelBtn = levelBtn;
         levels.btn_NextBtn = NewButton("NextPage", panel.transform, levels.MoveNextPage);
         NewButton("LevelsBack", panel.transform, levels.GotoMode);
-        ui.grid = NewObject("Grid", panel.transform);
         panel.SetActive(false);
         return panel;
     }
