@@ -71,6 +71,7 @@ public class PlayTests
         Assert.Equal(Play.Find("Nest2").transform.position, Play.Find("Question2").transform.position);
         Play.SolveLevel();
         Assert.NotNull(Play.Find("Next"));
+        Assert.True(Play.Get<ParticleSystem>("Victory").isPlaying);
         Assert.True(Play.Logged("score 1 reported to LEADERBOARD_COMPLETELEVELS_ID"));
         Assert.True(Play.Logged("achievement ACHIEVEMENT_CHAPTER_1_CLEAR_ID at 2.5"));
         Assert.Equal(2, Play.SavedStars(0)[0]);
