@@ -10,6 +10,8 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Program
 {
+    const string Usage = "Commands: click NAME, drag NAME TARGET, wait SECONDS, key KEYCODE, show, quit";
+
     public static void Main()
     {
         PlayerPrefs.path = Path.Combine(Environment.CurrentDirectory, "playerprefs.json");
@@ -24,29 +26,36 @@ public static class Program
                 continue;
             }
             Console.WriteLine("> " + string.Join(" ", words));
-            switch (words[0])
+            try
             {
-                case "click":
-                    Host.Click(string.Join(" ", words, 1, words.Length - 1));
-                    break;
-                case "drag":
-                    Host.Drag(words[1], words[2]);
-                    break;
-                case "wait":
-                    Host.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
-                    break;
-                case "key":
-                    Engine.PressKey(Enum.Parse<KeyCode>(words[1]));
-                    Engine.Frame(Host.FrameTime);
-                    break;
-                case "show":
-                    Host.Show();
-                    break;
-                case "quit":
-                    return;
-                default:
-                    Console.WriteLine("Commands: click NAME, drag NAME TARGET, wait SECONDS, key KEYCODE, show, quit");
-                    break;
+                switch (words[0])
+                {
+                    case "click":
+                        Host.Click(string.Join(" ", words, 1, words.Length - 1));
+                        break;
+                    case "drag":
+                        Host.Drag(words[1], words[2]);
+                        break;
+                    case "wait":
+                        Host.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                        break;
+                    case "key":
+                        Engine.PressKey(Enum.Parse<KeyCode>(words[1]));
+                        Engine.Frame(Host.FrameTime);
+                        break;
+                    case "show":
+                        Host.Show();
+                        break;
+                    case "quit":
+                        return;
+                    default:
+                        Console.WriteLine(Usage);
+                        break;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine(Usage);
             }
         }
     }
