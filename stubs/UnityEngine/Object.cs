@@ -274,20 +274,18 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value, true); }
-        }
-
-        internal void SetParent(Transform value, bool worldPositionStays)
-        {
-            Vector3 world = position;
-            bool was = gameObject.activeInHierarchy;
-            if (m_Parent != null) m_Parent.m_Children.Remove(this);
-            else Engine.s_Roots.Remove(this);
-            m_Parent = value;
-            if (value != null) value.m_Children.Add(this);
-            else Engine.s_Roots.Add(this);
-            if (worldPositionStays) position = world;
-            Engine.ActivationChanged(gameObject, was);
+            set
+            {
+                Vector3 world = position;
+                bool was = gameObject.activeInHierarchy;
+                if (m_Parent != null) m_Parent.m_Children.Remove(this);
+                else Engine.s_Roots.Remove(this);
+                m_Parent = value;
+                if (value != null) value.m_Children.Add(this);
+                else Engine.s_Roots.Add(this);
+                position = world;
+                Engine.ActivationChanged(gameObject, was);
+            }
         }
 
         public int childCount { get { return m_Children.Count; } }
