@@ -287,7 +287,7 @@ public static class Scenes
         GameObject panel = NewObject("tip", canvas);
         TipPanelController tip = panel.AddComponent<TipPanelController>();
         tip.img_BlackBg = NewImage("BlackBg", panel.transform, null).gameObject.AddComponent<GUIAnim>();
-        Image box = NewImage("TipBox", panel.transform, null);
+        Image box = NewImage("TipBox", panel.transform, "theme/t1/bg", "ThemeChange");
         tip.img_TipPanel = box.gameObject.AddComponent<GUIAnim>();
         tip.img_TipPanel.m_MoveOutEnded.AddListener(tip.MoveOutEnd);
         tip.txt_TipText = NewText("TipText", box.transform, string.Empty);
@@ -300,7 +300,7 @@ public static class Scenes
     {
         GameObject panel = NewObject("confirm", canvas);
         TSConfirmPanel confirm = panel.AddComponent<TSConfirmPanel>();
-        confirm.bg = NewImage("Bg", panel.transform, null);
+        confirm.bg = NewImage("Bg", panel.transform, "theme/t1/bg", "ThemeChange");
         confirm.blackBg = NewImage("BlackBg", panel.transform, null).gameObject.AddComponent<GUIAnim>();
         confirm.blackBg.m_MoveOutEnded.AddListener(confirm.MoveOutEnd);
         confirm.blackBg1 = NewImage("BlackBg1", panel.transform, null).gameObject.AddComponent<GUIAnim>();
