@@ -28,7 +28,7 @@ public class GUIAnimSystem : MonoBehaviour
 
 public class GUIAnim : MonoBehaviour
 {
-    public const float MoveTime = 0.3f;
+    const float MoveTime = 0.3f;
 
     public UnityEvent m_MoveInEnded = new UnityEvent();
     public UnityEvent m_MoveOutEnded = new UnityEvent();

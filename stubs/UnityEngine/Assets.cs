@@ -68,11 +68,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Clear()
-        {
-            path = null;
-        }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             int value;

@@ -99,7 +99,7 @@ namespace UnityEngine
             Input.s_Down.Clear();
             Application.quitRequested = false;
             Debug.lines.Clear();
-            PlayerPrefs.Clear();
+            PlayerPrefs.path = null;
             Social.Active = null;
             Heyzap.HZIncentivizedAd.watchedToEnd = true;
         }
