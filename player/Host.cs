@@ -19,10 +19,12 @@ public static class Host
         }
     }
 
-    // The active, clickable Button named NAME, else the one whose label reads NAME.
+    // The active, clickable Button on the screen named NAME, else the one whose label reads NAME. Only
+    // the topmost panel holding such a button takes the click: the last in the hierarchy.
     public static bool Click(string name)
     {
-        Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.enabled && b.interactable).ToArray();
+        Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where(b => b.enabled && b.interactable && OnScreen(b.transform)).ToArray();
+        buttons = buttons.Where(b => Panel(b.transform) == Panel(buttons.Last().transform)).ToArray();
         Button button = buttons.FirstOrDefault(b => b.name == name) ?? buttons.FirstOrDefault(b => Label(b) == name);
         if (button == null)
         {
@@ -63,10 +65,10 @@ public static class Host
         return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(go => go.name == name);
     }
 
-    // Each active Text, Image sprite and Button, in the order of the hierarchy.
+    // Each active Text, Image sprite and Button on the screen, in the order of the hierarchy.
     public static void Show()
     {
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(OnScreen))
         {
             Button button = t.GetComponent<Button>();
             Text text = t.GetComponent<Text>();
@@ -79,6 +81,25 @@ public static class Host
                 Console.WriteLine("  " + t.name + ":" + line);
             }
         }
+    }
+
+    // Not scaled to zero, itself or above, and within Screen.width x Screen.height around its root's centre.
+    static bool OnScreen(Transform t)
+    {
+        Vector3 position = t.position;
+        for (; t.parent != null; t = t.parent)
+        {
+            if (t.localScale == Vector3.zero) return false;
+        }
+        Vector3 offset = position - t.position;
+        return t.localScale != Vector3.zero && Math.Abs(offset.x) <= Screen.width / 2f && Math.Abs(offset.y) <= Screen.height / 2f;
+    }
+
+    // The object's ancestor right under its root, as a panel under the canvas.
+    static Transform Panel(Transform t)
+    {
+        while (t.parent != null && t.parent.parent != null) t = t.parent;
+        return t;
     }
 
     static string Label(Button button)

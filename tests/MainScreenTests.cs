@@ -111,6 +111,7 @@ public class MainScreenTests
         Assert.Equal(0.125f, mode.img_ChapterPrg[0].fillAmount);
         Play.Click("Chapter2");
         Assert.Equal("Need Complete 36 Levels in Chapter 1 to Unlock this Chapter!", Play.Text("TipText"));
+        Assert.False(Host.Click("Chapter1"));
         Play.Click("TipOk", "Chapter7");
         Assert.NotNull(Play.Find("FollowFbPanel"));
         Play.Click("Yes");

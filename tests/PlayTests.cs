@@ -46,6 +46,7 @@ public class PlayTests
         Assert.Equal(Vector3.zero, Play.Find("Page1").transform.localPosition);
         Play.Click("NextPage");
         Assert.Equal(new Vector3(-750, 0, 0), Play.Find("Page1").transform.localPosition);
+        Assert.False(Host.Click("1"));
         Assert.Same(Play.Sprite("theme/common/s_level_prebtn"), Play.Get<Image>("NextPage").sprite);
         Play.Click("NextPage");
         Assert.True(Play.Game.bPage1);
@@ -53,8 +54,8 @@ public class PlayTests
         Play.Click("LevelsBack", "Chapter1");
         Assert.False(Play.Game.bPage1);
         Assert.Equal(Vector3.zero, Play.Find("Page2").transform.localPosition);
-        Play.Click("20");
-        Assert.Equal("20", Play.Text("LevelText"));
+        Play.Click("21");
+        Assert.Equal("21", Play.Text("LevelText"));
     }
 
     [Fact]
@@ -95,7 +96,7 @@ public class PlayTests
         Play.Launch(() => Play.Save(new[] { 40, 0, 0, 0, 0, 0, 40 }, 39));
         Play.OpenLevel(1, 40);
         Play.SolveLevel();
-        Play.Click("Next");
+        Play.Click("TipOk", "Next");
         Assert.NotNull(Play.Find("LevelsBack"));
         Assert.NotNull(Play.Find("GotoStorePanel"));
         Assert.Equal("Do you like this game? Please rate us in the store!", Play.Text("Question"));
@@ -106,7 +107,7 @@ public class PlayTests
         Play.SolveLevel();
         Play.Click("Next");
         Assert.StartsWith("You have cleared every level!", Play.Text("Question"));
-        Play.Click("No", "1");
+        Play.Click("No", "40");
         Play.SolveLevel();
         Play.Click("Home");
         Assert.NotNull(Play.Find("Play"));
