@@ -268,6 +268,7 @@ public class GameManager : MonoBehaviour {
             if (answerProperty.isMutiAnswer)
             {
                 mutiAnswers = answerProperty.mutiAnswers;
+                correctCounts = 0;
                 for (int i = 0; i < mutiAnswers.Length; i++)
                 {
                     tempQuestionIndex = mutiAnswers[i].GetComponent<QuestionProperty>().iIndex;

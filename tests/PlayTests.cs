@@ -87,6 +87,16 @@ public class PlayTests
         Assert.True(Play.Logged("Handheld.Vibrate"));
         Assert.Null(Play.Find("Next"));
         Assert.Equal(2, Play.Game.s_aLastLevel[0]);
+        // Two pairs of interchangeable tiles: Answer1 and 3 take Question1 or 2, Answer2 and 4 take Question3 or 4.
+        Play.Click("Restart", "Yes");
+        for (int i = 0; i < 4; i++)
+        {
+            AnswerProperty slot = Play.Game.answers[i].GetComponent<AnswerProperty>();
+            slot.isMutiAnswer = true;
+            slot.mutiAnswers = new[] { Play.Game.questions[i % 2 * 2], Play.Game.questions[i % 2 * 2 + 1] };
+        }
+        Play.SolveLevel();
+        Assert.Null(Play.Find("Next"));
         Play.NoErrors();
     }
 
