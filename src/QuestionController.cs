@@ -306,9 +306,9 @@ public class QuestionController : MonoBehaviour {
                 int s = gameObject.GetComponent<QuestionProperty> ().currPos;
                 for (int i = 0; i < answers.Length; i++) {
                     if (s != -1) {
-                        if (answers[i].GetComponent<AnswerProperty> ().squareIndex == s) {
+                        if (answers[i].GetComponent<AnswerProperty> ().iIndex == s) {
                             answers[i].GetComponent<AnswerProperty> ().isUse = false;
-                            tempObject.GetComponent<AnswerProperty> ().squareIndex = -1;
+                            answers[i].GetComponent<AnswerProperty> ().squareIndex = -1;
                             gameObject.GetComponent<QuestionProperty>().iStatus = 0;
                         }
                     }
@@ -318,6 +318,7 @@ public class QuestionController : MonoBehaviour {
                 for (int j = 0; j < nests.Length; j++) {
                     if (!nests[j].GetComponent<NestProperty>().isUse) {
                         oldPos = nests[j].transform.position;
+                        nests[j].GetComponent<NestProperty>().isUse = true;
                         gameObject.GetComponent<QuestionProperty> ().currPos = nests[j].GetComponent<NestProperty> ().iIndex;
                         iTween.MoveTo(gameObject, oldPos, 0.3f);
                         break;

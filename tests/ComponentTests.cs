@@ -123,20 +123,22 @@ public class ComponentTests
     {
         Play.Launch();
         Play.OpenLevel(1, 1);
-        GameObject question = Play.Find("Question1");
+        GameObject question = Play.Find("Question2");
         GameObject answer = Play.Find("Answer1");
         question.transform.position = answer.transform.position + new Vector3(30, 0, 0);
         question.GetComponent<QuestionController>().backup();
         Assert.Equal(answer.transform.localPosition, question.transform.localPosition);
         Assert.Equal(1, question.GetComponent<QuestionProperty>().iStatus);
         Assert.True(answer.GetComponent<AnswerProperty>().isUse);
-        Assert.False(Play.Get<NestProperty>("Nest1").isUse);
+        Assert.False(Play.Get<NestProperty>("Nest2").isUse);
         question.transform.position = new Vector3(0, -1000, 0);
         question.GetComponent<QuestionController>().backup();
         Host.Wait(0.5f);
-        Assert.Equal(Play.Find("Nest1").transform.position, question.transform.position);
+        Assert.Equal(Play.Find("Nest2").transform.position, question.transform.position);
         Assert.Equal(0, question.GetComponent<QuestionProperty>().iStatus);
+        Assert.True(Play.Get<NestProperty>("Nest2").isUse);
         Assert.False(answer.GetComponent<AnswerProperty>().isUse);
+        Assert.Equal(-1, answer.GetComponent<AnswerProperty>().squareIndex);
     }
 
     [Fact]
@@ -146,6 +148,9 @@ public class ComponentTests
         TSSoundController sound = TSSoundController.Instance;
         sound.PlaySound(TSSoundController.SOUND_TYPE.GAME_WIN);
         Assert.Same(sound.gamewinClip, sound.audioSource.clip);
+        Assert.True(sound.IsPlaying(TSSoundController.SOUND_TYPE.GAME_WIN));
+        Assert.False(sound.IsPlaying(TSSoundController.SOUND_TYPE.CLICK));
+        sound.StopPlaySound(TSSoundController.SOUND_TYPE.CLICK);
         Assert.True(sound.IsPlaying(TSSoundController.SOUND_TYPE.GAME_WIN));
         sound.StopPlaySound(TSSoundController.SOUND_TYPE.GAME_WIN);
         Assert.False(sound.IsPlaying(TSSoundController.SOUND_TYPE.GAME_WIN));
