@@ -74,75 +74,80 @@ public class TSSoundController : MonoBehaviour
     }
     public bool IsPlaying(TSSoundController.SOUND_TYPE soundType)
     {
+        AudioClip clip;
         switch (soundType)
         {
             case SOUND_TYPE.CLICK:
-                audioSource.clip = clickClip;
+                clip = clickClip;
                 break;
             case SOUND_TYPE.GAME_OVER:
-                audioSource.clip = gameoverClip;
+                clip = gameoverClip;
                 break;
             case SOUND_TYPE.GAME_WIN:
-                audioSource.clip = gamewinClip;
+                clip = gamewinClip;
                 break;
             case SOUND_TYPE.SOUND_TRACK:
-                audioSource.clip = soundtrackClip;
+                clip = soundtrackClip;
                 break;
             case SOUND_TYPE.PICKUP:
-                audioSource.clip = pickupClip;
+                clip = pickupClip;
                 break;
             case SOUND_TYPE.GOBACK:
-                audioSource.clip = gobackClip;
+                clip = gobackClip;
                 break;
             case SOUND_TYPE.DROPIN:
-                audioSource.clip = dropinClip;
+                clip = dropinClip;
                 break;
             case SOUND_TYPE.CAPTURE:
-                audioSource.clip = captureClip;
+                clip = captureClip;
                 break;
             default:
-                audioSource.clip = clickClip;
+                clip = clickClip;
                 break;
         }
-        return audioSource.isPlaying;
+        return audioSource.isPlaying && audioSource.clip == clip;
     }
 
     /// <summary>
-    /// Stops the shared source, whatever clip it was playing.
+    /// Stops the shared source only while it is playing this sound's clip.
     /// </summary>
     public void StopPlaySound(TSSoundController.SOUND_TYPE soundType)
     {
+        AudioClip clip;
         switch (soundType)
         {
             case SOUND_TYPE.CLICK:
-                audioSource.clip = clickClip;
+                clip = clickClip;
                 break;
             case SOUND_TYPE.GAME_OVER:
-                audioSource.clip = gameoverClip;
+                clip = gameoverClip;
                 break;
             case SOUND_TYPE.GAME_WIN:
-                audioSource.clip = gamewinClip;
+                clip = gamewinClip;
                 break;
             case SOUND_TYPE.SOUND_TRACK:
-                audioSource.clip = soundtrackClip;
+                clip = soundtrackClip;
                 break;
             case SOUND_TYPE.PICKUP:
-                audioSource.clip = pickupClip;
+                clip = pickupClip;
                 break;
             case SOUND_TYPE.GOBACK:
-                audioSource.clip = gobackClip;
+                clip = gobackClip;
                 break;
             case SOUND_TYPE.DROPIN:
-                audioSource.clip = dropinClip;
+                clip = dropinClip;
                 break;
             case SOUND_TYPE.CAPTURE:
-                audioSource.clip = captureClip;
+                clip = captureClip;
                 break;
             default:
-                audioSource.clip = clickClip;
+                clip = clickClip;
                 break;
         }
-        audioSource.Stop();
+        if (audioSource.clip == clip)
+        {
+            audioSource.Stop();
+        }
     }
 
     /// <summary>
