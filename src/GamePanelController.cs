@@ -213,6 +213,7 @@ public class GamePanelController : MonoBehaviour
                 {
                     index++;
                     correctIndex = ap.correctIndex;
+                    Destroy(gAns);
                     gAns = answers[a];
                     break;
                 }
@@ -228,6 +229,7 @@ public class GamePanelController : MonoBehaviour
                     {
                         index++;
                         correctIndex = ap.correctIndex;
+                        Destroy(gAns);
                         gAns = answers[d];
                         break;
                     }
@@ -240,6 +242,7 @@ public class GamePanelController : MonoBehaviour
             {
                 if(ques[b].GetComponent<QuestionProperty>().iIndex == correctIndex)
                 {
+                    Destroy(hintQuestion);
                     hintQuestion = Instantiate(ques[b]);
                     break;
                 }

@@ -106,7 +106,7 @@ public class ModePanelController : MonoBehaviour
 
     public void RefreshChapterData()
     {
-        int[] progress = GameManager.Instance.s_aLastLevel;
+        int[] progress = (int[])GameManager.Instance.s_aLastLevel.Clone();
 
         for (int a = 0; a < progress.Length; a++)
         {

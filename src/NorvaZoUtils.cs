@@ -40,8 +40,8 @@ public class NorvaZoUtils : MonoBehaviour {
         // On the Amazon build this shows the one-second comingText notice instead.
         if (isAmazon)
     	{
-			StopCoroutine(FadeTextInAndOut());
-			StartCoroutine(FadeTextInAndOut());
+			StopCoroutine("FadeTextInAndOut");
+			StartCoroutine("FadeTextInAndOut");
     	}
     	else
     	{
@@ -54,8 +54,8 @@ public class NorvaZoUtils : MonoBehaviour {
 	{
 		if (isAmazon)
 		{
-			StopCoroutine(FadeTextInAndOut());
-			StartCoroutine(FadeTextInAndOut());
+			StopCoroutine("FadeTextInAndOut");
+			StartCoroutine("FadeTextInAndOut");
 		}
 		else
 		{
@@ -67,8 +67,8 @@ public class NorvaZoUtils : MonoBehaviour {
 	{
 		if (isAmazon)
 		{
-			StopCoroutine(FadeTextInAndOut());
-			StartCoroutine(FadeTextInAndOut());
+			StopCoroutine("FadeTextInAndOut");
+			StartCoroutine("FadeTextInAndOut");
 		}
 		else
 		{
@@ -143,8 +143,8 @@ public class NorvaZoUtils : MonoBehaviour {
         }
         else
         {
-            StopCoroutine(FadeTextInAndOut());
-            StartCoroutine(FadeTextInAndOut());
+            StopCoroutine("FadeTextInAndOut");
+            StartCoroutine("FadeTextInAndOut");
         }
     }
 

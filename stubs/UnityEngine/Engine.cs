@@ -339,6 +339,7 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Routine;
+        internal string m_MethodName;
         int m_Frame;
         float m_ResumeAt;
 

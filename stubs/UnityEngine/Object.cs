@@ -227,7 +227,7 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName);
             if (m == null)
@@ -235,12 +235,20 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
+            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
+            if (c != null) c.m_MethodName = methodName;
+            return c;
         }
 
         public void StopCoroutine(IEnumerator routine)
         {
             Engine.s_Coroutines.RemoveAll(c => c.m_Routine == routine);
+        }
+
+        // Stops only what StartCoroutine(string) started under that name on this behaviour.
+        public void StopCoroutine(string methodName)
+        {
+            Engine.s_Coroutines.RemoveAll(c => c.m_Owner == this && c.m_MethodName == methodName);
         }
 
         public void Invoke(string methodName, float time)
