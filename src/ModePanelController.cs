@@ -115,7 +115,7 @@ public class ModePanelController : MonoBehaviour
                 progress[a] = 40;
             }
             txt_ChapterPrg[a].text = progress[a] + "/" + 40;
-            img_ChapterPrg[a].fillAmount = (float)progress[a] / 40.0f;
+            img_ChapterPrg[a].fillAmount = progress[a] / 40.0f;
         }
     }
     

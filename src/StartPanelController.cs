@@ -181,7 +181,7 @@ public class StartPanelController : MonoBehaviour
     }
     public void UpdateSoundBtnStatus()
     {
-        int muteStatus = PlayerPrefs.GetInt("IsMute", (int)0);
+        int muteStatus = PlayerPrefs.GetInt("IsMute", 0);
         if (muteStatus == 0)
         {
             TSSoundController.Instance.MuteAllSound(false);
@@ -198,20 +198,20 @@ public class StartPanelController : MonoBehaviour
     /// </summary>
     public void SoundToggleClick(Image btnImg)
     {
-        int muteStatus = PlayerPrefs.GetInt("IsMute", (int)0);
+        int muteStatus = PlayerPrefs.GetInt("IsMute", 0);
         if (muteStatus == 0)
         {
-            PlayerPrefs.SetInt("IsMute", (int)1);
+            PlayerPrefs.SetInt("IsMute", 1);
             TSSoundController.Instance.MuteAllSound(true);
         }
         else
         {
-            PlayerPrefs.SetInt("IsMute", (int)0);
+            PlayerPrefs.SetInt("IsMute", 0);
             TSSoundController.Instance.MuteAllSound(false);
             TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.CLICK);
         }
 
-        UpdateSoundBtnStatus(btnImg, PlayerPrefs.GetInt("IsMute", (int)0));
+        UpdateSoundBtnStatus(btnImg, PlayerPrefs.GetInt("IsMute", 0));
     }
 
     public void ShowLeaderBoard()

@@ -64,7 +64,7 @@ public class TSConfirmPanel : MonoBehaviour
     /// Holds the last clicked code until MoveOutEnd. The initial 0 hits no case, so the dialog only
     /// closes.
     /// </summary>
-    private int iBtnIndex = (int)0;
+    private int iBtnIndex = 0;
 
     private Vector3 bgStartPos;
     public Text gtcenterText;

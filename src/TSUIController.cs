@@ -286,7 +286,7 @@ public class TSUIController : MonoBehaviour {
         int maxClear = GameManager.Instance.s_aLastLevel[iChapter];
         for (int i = 0; i < GameManager.Instance.designLevel[iChapter]; i++)
         {
-            Button btn_Temp = Instantiate(this.levelBtn) as Button;
+            Button btn_Temp = Instantiate(this.levelBtn);
             btn_Temp.transform.parent = this.grid.transform;
             btn_Temp.transform.localPosition = Vector3.zero;
             
