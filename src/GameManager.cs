@@ -119,8 +119,6 @@ public class GameManager : MonoBehaviour {
 
     private System.Collections.IEnumerator StartNextBtnClick()
     {
-        var CONFIRM_TYPE_GOTOSTORE = 6;
-
         // Levels are 0-based, so the last level of a chapter is designLevel - 1, and finishing it
         // goes to level select instead.
         if (currentLevel + 1 < Instance.designLevel[currentChapter])
@@ -142,11 +140,11 @@ public class GameManager : MonoBehaviour {
             // Both endings use confirm type 6; only the final chapter shows WantMore.
             if (currentChapter == Instance.designLevel.Length - 1)
             {
-                    TSUIController.Instance.ShowConfirm(CONFIRM_TYPE_GOTOSTORE, "WantMore");
+                    TSUIController.Instance.ShowConfirm(TSConfirmPanel.CONFIRM_TYPE_GOTOSTORE, "WantMore");
             }
             else
             {
-                TSUIController.Instance.ShowConfirm(CONFIRM_TYPE_GOTOSTORE, "LikeUS");
+                TSUIController.Instance.ShowConfirm(TSConfirmPanel.CONFIRM_TYPE_GOTOSTORE, "LikeUS");
             }
         }
     }
@@ -229,7 +227,7 @@ public class GameManager : MonoBehaviour {
             gameTimes++;
             if (gameTimes % 5 == 0)
             {
-                ADSController.Instance.ShowInterstitialAD(4);
+                ADSController.Instance.ShowInterstitialAD(ADSController.CROSS_LEVEL);
             }
         }
     }

@@ -156,7 +156,7 @@ public class GamePanelController : MonoBehaviour
             return;
         }
 
-        ADSController.Instance.ShowVideoAds(1);
+        ADSController.Instance.ShowVideoAds(ADSController.SKIP_LEVEL);
         
     }
 
@@ -177,16 +177,13 @@ public class GamePanelController : MonoBehaviour
 
     public void CheckGetOrUseHint()
     {
-        int addType = 3;
-        int useType = 5;
-
         if (GameManager.Instance.HintCount > 0)
         {
-            TSUIController.Instance.ShowConfirm(useType);
+            TSUIController.Instance.ShowConfirm(TSConfirmPanel.CONFIRM_TYPE_USEHINT);
         }
         else
         {
-            TSUIController.Instance.ShowConfirm(addType);
+            TSUIController.Instance.ShowConfirm(TSConfirmPanel.CONFIRM_TYPE_GETHINT);
         }
     }
 

@@ -80,7 +80,7 @@ public class ModePanelController : MonoBehaviour
             {
                 if (NorvaZoUtils.Instance.isAmazon == false)
                 {
-                    TSUIController.Instance.ShowConfirm(7);
+                    TSUIController.Instance.ShowConfirm(TSConfirmPanel.CONFIRM_TYPE_FOLLOWFB);
                 }
                 else //amazon using ads count to unlock chapter
                 {
@@ -101,7 +101,7 @@ public class ModePanelController : MonoBehaviour
     public void GetHintBtenClick()
     {
         TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.CLICK);
-        ADSController.Instance.ShowVideoAds(2);
+        ADSController.Instance.ShowVideoAds(ADSController.CLICK_2_HINTS);
     }
 
     public void RefreshChapterData()

@@ -294,7 +294,7 @@ public class TSConfirmPanel : MonoBehaviour
             case GT_YES_BTN:
                 break;
             case GH_YES_BTN:
-                ADSController.Instance.ShowVideoAds(3);    // hint    
+                ADSController.Instance.ShowVideoAds(ADSController.GET_HINT);
                 break;
             case EG_YES_BTN:
                 TSUIController.Instance.ShowLevelSelect(GameManager.Instance.currentChapter);
