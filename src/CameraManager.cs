@@ -7,13 +7,9 @@ public class CameraManager : MonoBehaviour {
 	void Start () {
 		float standardWidth = 750f;
 		float standardHeight = 1336f;
-		float currentWidth = 0f;
-		float currentHeight = 0f;
+		float currentWidth = Screen.width;
+		float currentHeight = Screen.height;
 		float R = 0f;
-	
-		currentWidth = Screen.width;
-		currentHeight = Screen.height;
-
 
 		float STrate = standardWidth / standardHeight;
 		float CTrate = currentWidth / currentHeight;

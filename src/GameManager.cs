@@ -117,7 +117,7 @@ public class GameManager : MonoBehaviour {
         StartCoroutine(StartNextBtnClick());
     }
 
-    private System.Collections.IEnumerator StartNextBtnClick()
+    private IEnumerator StartNextBtnClick()
     {
         // Levels are 0-based, so the last level of a chapter is designLevel - 1, and finishing it
         // goes to level select instead.

@@ -83,7 +83,7 @@ public class GamePanelController : MonoBehaviour
         {
             if(count == 1 && a == 0)
             {
-                iTween.ScaleTo(deadQues.gameObject, iTween.Hash("easeType", iTween.EaseType.linear
+                iTween.ScaleTo(deadQues, iTween.Hash("easeType", iTween.EaseType.linear
                     , "isLocal", true
                     , "scale", new Vector3(1.25f, 1.25f, 1.0f)
                     , "time", 0.2f
@@ -91,7 +91,7 @@ public class GamePanelController : MonoBehaviour
             }
             else
             {
-                iTween.ScaleTo(ques[a - count].gameObject, iTween.Hash("easeType", iTween.EaseType.linear
+                iTween.ScaleTo(ques[a - count], iTween.Hash("easeType", iTween.EaseType.linear
                     , "isLocal", true
                     , "scale", new Vector3(1.25f, 1.25f, 1.0f)
                     , "delay", a * 0.2f
@@ -118,7 +118,7 @@ public class GamePanelController : MonoBehaviour
 
         for (int b = 0; b < ques.Length; b++)
         {
-            iTween.ShakePosition(ques[b].gameObject, new Vector3(5.5f, 5.5f, 1.0f), 0.4f);
+            iTween.ShakePosition(ques[b], new Vector3(5.5f, 5.5f, 1.0f), 0.4f);
         }
 
         Handheld.Vibrate();
@@ -162,7 +162,6 @@ public class GamePanelController : MonoBehaviour
 
     public void DoSkipLevel()
     {
-        int currLevelCount = GameManager.Instance.designLevel[GameManager.Instance.currentChapter];
         int currLevel = GameManager.Instance.currentLevel;
         int currChapter = GameManager.Instance.currentChapter;
 
@@ -248,8 +247,8 @@ public class GamePanelController : MonoBehaviour
             hintQuestion.transform.parent = gAns.transform.parent;
             hintQuestion.transform.localPosition = gAns.transform.localPosition;
             hintQuestion.transform.localScale = new Vector3(1.2f, 1.2f, 1.0f);
-            hintQuestion.gameObject.tag = "HintQuestion";
-            hintQuestion.gameObject.name = "HintQuestion";
+            hintQuestion.tag = "HintQuestion";
+            hintQuestion.name = "HintQuestion";
             hintQuestion.AddComponent<Fading>();
             Fading ff = hintQuestion.GetComponent<Fading>();
             ff.bChildren = true;

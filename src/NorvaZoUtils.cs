@@ -83,8 +83,7 @@ public class NorvaZoUtils : MonoBehaviour {
     /// </summary>
     public void TestShowPromo()
     {
-        int openTimes = 0;
-        openTimes = PlayerPrefs.GetInt("OpenTimes", 0);
+        int openTimes = PlayerPrefs.GetInt("OpenTimes", 0);
         if (openTimes < 3)
         {
             PlayerPrefs.SetInt("OpenTimes",openTimes + 1);
@@ -99,8 +98,7 @@ public class NorvaZoUtils : MonoBehaviour {
 
     public void FetchPromo()
     {
-        int openTimes = 0;
-        openTimes = PlayerPrefs.GetInt("OpenTimes", 0);
+        int openTimes = PlayerPrefs.GetInt("OpenTimes", 0);
         // The lower threshold shows the promotion once two opens have been counted.
         if (openTimes < 2)
         {

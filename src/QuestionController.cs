@@ -54,7 +54,6 @@ public class QuestionController : MonoBehaviour {
     /// </summary>
     public void DragEnd() {
         GameObject[] answers = GameManager.Instance.answers;
-        Vector3 oldPos = Vector3.zero;
         // Starts at 10000, so if no slot is free minDis stays at 10000 and fails the offsetDis
         // test.
         float minDis = 10000f;
@@ -65,7 +64,6 @@ public class QuestionController : MonoBehaviour {
                 calDis = Vector3.Distance (item.transform.position, transform.position);
                 if (calDis < minDis) {
                     tempObject = item;
-                    oldPos = tempObject.transform.localPosition;
                     minDis = calDis;
                 }
             }
@@ -122,7 +120,6 @@ public class QuestionController : MonoBehaviour {
 
             // nest check
             GameObject[] nests = GameManager.Instance.nests;
-            oldPos = Vector3.zero;
             minDis = 10000f;
             calDis = 0f;
 
@@ -131,7 +128,6 @@ public class QuestionController : MonoBehaviour {
                     calDis = Vector3.Distance (item.transform.position, transform.position);
                     if (calDis < minDis) {
                         tempObject = item;
-                        oldPos = tempObject.transform.localPosition;
                         minDis = calDis;
                     }
                 }
@@ -210,7 +206,6 @@ public class QuestionController : MonoBehaviour {
     /// </summary>
     public void FindMinDisAnswers() {
         GameObject[] answers = GameManager.Instance.answers;
-        Vector3 oldPos = Vector3.zero;
         float minDis = 10000f;
         float calDis = 0f;
 
@@ -219,7 +214,6 @@ public class QuestionController : MonoBehaviour {
                 calDis = Vector3.Distance (item.transform.position, transform.position);
                 if (calDis < minDis) {
                     tempObject = item;
-                    oldPos = tempObject.transform.localPosition;
                     minDis = calDis;
                 }
             }
@@ -231,7 +225,6 @@ public class QuestionController : MonoBehaviour {
     /// </summary>
     public void FindMinDisNests() {
         GameObject[] nests = GameManager.Instance.nests;
-        Vector3 oldPos = Vector3.zero;
         float minDis = 10000f;
         float calDis = 0f;
 
@@ -240,7 +233,6 @@ public class QuestionController : MonoBehaviour {
                 calDis = Vector3.Distance (item.transform.position, transform.position);
                 if (calDis < minDis) {
                     tempObject = item;
-                    oldPos = tempObject.transform.localPosition;
                     minDis = calDis;
                 }
             }

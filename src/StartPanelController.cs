@@ -94,7 +94,7 @@ public class StartPanelController : MonoBehaviour
         // Fires when this fade ends, at delay * 4 + aniTime: 3.0 s, or 2.2 s with the short delay.
         iTween.FadeTo(btn_StartBtn.gameObject, iTween.Hash("easeType", iTween.EaseType.linear, "alpha", 1f, "time", aniTime, "delay", delay * 4,
             "oncomplete", "StartBtnFadeOutEnd", "oncompletetarget", gameObject));
-        iTween.FadeTo(btn_PlayGroupBtn.gameObject, iTween.Hash("alpha", 1f, "time", aniTime, "delay", delay * 4));
+        iTween.FadeTo(btn_PlayGroupBtn, iTween.Hash("alpha", 1f, "time", aniTime, "delay", delay * 4));
         iTween.FadeTo(btn_1Btn.gameObject, iTween.Hash("alpha", 1f, "time", aniTime, "delay", delay * 6));
         iTween.FadeTo(btn_2Btn.gameObject, iTween.Hash("alpha", 1f, "time", aniTime, "delay", delay * 6));
         iTween.FadeTo(btn_3Btn.gameObject, iTween.Hash("alpha", 1f, "time", aniTime, "delay", delay * 6));
