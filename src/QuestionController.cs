@@ -338,8 +338,8 @@ public class QuestionController : MonoBehaviour {
     /// Returns null when no answer slot has this iIndex.
     /// </summary>
     public GameObject FindAnswerById(int iIndex) {
-        GameObject[] Answers = GameManager.Instance.answers;
-        foreach (GameObject item in Answers) {
+        GameObject[] answers = GameManager.Instance.answers;
+        foreach (GameObject item in answers) {
             if (item.GetComponent<AnswerProperty> ().iIndex == iIndex) {
                 return item;
             }

@@ -37,7 +37,7 @@ public class StartPanelController : MonoBehaviour
     void Awake()
     {
         // Automatic GUIAnim playback is switched off only when this component is enabled, so the
-        // intro is driven by the iTween calls in PlayAStartAni instead.
+        // intro is driven by the iTween calls in PlayStartAni instead.
         if (enabled)
         {
             GUIAnimSystem.Instance.m_AutoAnimation = false;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 19 to 24: components the scenes do not hold, or that no button reaches.</summary>
+/// <summary>Components the scenes do not hold, or that no button reaches.</summary>
 public class ComponentTests
 {
     static GameObject Make(string name, float x, string tag = "Untagged")

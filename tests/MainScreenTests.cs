@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 2 to 9, 17 and 18: the main and chapter screens, sharing, ads and the back key.</summary>
+/// <summary>The main and chapter screens, sharing, ads and the back key.</summary>
 public class MainScreenTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 and 10 to 16: launching, the level screen and playing levels.</summary>
+/// <summary>Launching, the level screen and playing levels.</summary>
 public class PlayTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: saved progress, unlocks, interstitials and tile moves.</summary>
+/// <summary>The rules the game rests on: saved progress, unlocks, interstitials and tile moves.</summary>
 public class ProgressTests
 {
     [Fact]
